@@ -19,6 +19,13 @@ namespace UnityEngine {
 		/// Empties the scene and starts the named one, with time and input at rest.
 		/// </summary>
 		public static void Reset(string sceneName) {
+			Load(sceneName);
+			Time.timeScale = 1;
+			Input.Clear();
+			Application.quitCalled = false;
+		}
+
+		static void Load(string sceneName) {
 			foreach(GameObject g in scene.ToArray()) {
 				Kill(g);
 			}
@@ -26,9 +33,6 @@ namespace UnityEngine {
 			touching.Clear();
 			SceneManager.active = sceneName;
 			SceneManager.loading = null;
-			Time.timeScale = 1;
-			Input.Clear();
-			Application.quitCalled = false;
 		}
 
 		/// <summary>
@@ -68,13 +72,13 @@ namespace UnityEngine {
 			}
 			destroying.Clear();
 			if(SceneManager.loading != null) {
-				Reset(SceneManager.loading);
+				Load(SceneManager.loading);
 			}
 			Input.EndFrame();
 		}
 
 		internal static List<GameObject> Active() {
-			return scene.FindAll(g => !g.dead && g.activeInHierarchy);
+			return scene.FindAll(g => g.activeInHierarchy);
 		}
 
 		/// <summary>
@@ -86,7 +90,7 @@ namespace UnityEngine {
 			var list = new List<MonoBehaviour>();
 			foreach(GameObject g in Active()) {
 				foreach(Component c in g.components) {
-					if(c is MonoBehaviour b && b.enabled) {
+					if(c is MonoBehaviour b) {
 						list.Add(b);
 					}
 				}

@@ -26,7 +26,6 @@ namespace UnityEngine {
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object other) => other is Vector3 v && this == v;
 		public override int GetHashCode() => (x, y, z).GetHashCode();
-		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 
 		public void Normalize() {
 			float length = magnitude;
@@ -150,11 +149,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static System.Random random = new System.Random();
-
-		public static void InitState(int seed) {
-			random = new System.Random(seed);
-		}
+		static readonly System.Random random = new System.Random();
 
 		/// <summary>
 		/// Both ends can come up.
