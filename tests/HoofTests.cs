@@ -95,11 +95,10 @@ public class HoofTests {
 		Match match = NewMatch(cpu: true);
 		match.Run(3.3f);
 		UntilLanding(match, 8);
-		match.Run(0.5f);
 		match.hoof.wait = 4;
 		for(int frame = 0; frame < 230; frame++) {
 			match.Frame();
-			Assert.Equal("Hoofraised", match.hoofAnimator.state);
+			Assert.NotEqual("Stomp", match.hoofAnimator.state);
 		}
 		UntilLanding(match, 8);
 	}

@@ -97,6 +97,7 @@ public class PlayerTests {
 		match.Run(3.3f);
 		GameObject velve = Player("Velve");
 		Image stamina = GameObject.Find("p1stamina").GetComponent<Image>();
+		match.spawn.elec.tag = "Untagged";
 		Input.SetAxis("Vertical", 1);
 		Input.Press(KeyCode.LeftShift);
 		for(int i = 0; i < 4; i++) {
@@ -108,6 +109,7 @@ public class PlayerTests {
 		Assert.Equal(2, velve.transform.position.y, 1);
 		Input.Release(KeyCode.LeftShift);
 		Input.SetAxis("Vertical", 0);
+		match.spawn.elec.tag = "Power";
 		GameObject power = Hit(match.spawn.elec, velve.transform.position, match);
 		match.Frame();
 		Assert.InRange(stamina.fillAmount, 0.2f, 0.3f);
