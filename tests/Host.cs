@@ -61,7 +61,7 @@ static class Host {
 	/// the scripts to see it.
 	/// </summary>
 	public static void UntilLanding(Match match, float seconds) {
-		for(int i = 0; i < seconds * 60 && !match.hoofAnimator.GetCurrentAnimatorStateInfo(0).IsName("Hoofgrounded"); i++) {
+		for(int i = 0; i < seconds * 60 && match.hoofAnimator.state != "Hoofgrounded"; i++) {
 			match.Frame();
 		}
 		Assert.Equal("Hoofgrounded", match.hoofAnimator.state);
