@@ -44,6 +44,7 @@ public class MultipleCamera : MonoBehaviour {
 		for(int i = 0; i < targets.Count; i++) {
 			if(targets[i] == null) {
 				targets.Remove(targets[i]);
+				i--;
 			}
 		}
 		sinNumber += Time.deltaTime * shakeSpeed;

@@ -14,8 +14,8 @@ public class PrintScript : MonoBehaviour {
 		// After one second, alpha drops by 1 every 0.01 s, so the fade takes about 2.5 s more
 		// before the object is destroyed.
 		byteTimer -= Time.deltaTime;
-		if(byteTimer <= 0) {
-			byteTimer = 0.01f;
+		while(byteTimer <= 0) {
+			byteTimer += 0.01f;
 			if(alphaByte > 2) {
 				alphaByte -= 1;
 			}
