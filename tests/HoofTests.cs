@@ -3,7 +3,7 @@ using Xunit;
 using static Host;
 
 /// <summary>
-/// The giant's hoof in "benis": J15 driven by the mouse, J16 by the computer.
+/// The giant's hoof in "benis", driven by the mouse and by the computer.
 /// </summary>
 public class HoofTests {
 

@@ -3,8 +3,7 @@ using Xunit;
 using static Host;
 
 /// <summary>
-/// The match as a whole: J17 ring scoring, J18 camera, J19 pause and abort, J20 the end; and the
-/// result scene.
+/// The match as a whole: ring scoring, camera, pause and abort, the end; and the result scene.
 /// </summary>
 public class MatchTests {
 

@@ -5,7 +5,7 @@ using static Host;
 using static Match;
 
 /// <summary>
-/// The main menu: J1 buttons, J2 stomp, J3 instructions, J4 volume, J5 click sound.
+/// The main menu: buttons, stomp, instructions, volume, click sound.
 /// </summary>
 public class MenuTests {
 

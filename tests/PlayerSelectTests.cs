@@ -6,7 +6,7 @@ using static Host;
 using static Match;
 
 /// <summary>
-/// Player select: J6 player count, J7 computer giant, J8 giant choice, J9 pony colour, J10 leaving.
+/// Player select: player count, computer giant, giant choice, pony colour, leaving.
 /// </summary>
 public class PlayerSelectTests {
 

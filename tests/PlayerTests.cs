@@ -4,7 +4,7 @@ using Xunit;
 using static Host;
 
 /// <summary>
-/// The small players in "benis": J11 spawning, J12 control, J13 quake falls, J14 death and lives.
+/// The small players in "benis": spawning, control, quake falls, death and lives.
 /// </summary>
 public class PlayerTests {
 
