@@ -245,7 +245,7 @@ public class MoverScript : MonoBehaviour {
 				}
 				fallTicks = 8;
 				input = new Vector2(Input.GetAxisRaw("Horizontal"),Input.GetAxisRaw("Vertical"));
-				if((sprint)&&(((Vector2)input) != Vector2.zero)) {
+				if((sprint)&&(input != Vector2.zero)) {
 					// Holding sprint drains 0.3 stamina per second, so a full bar lasts about 3.3
 					// seconds, and only while actually moving.
 					sprintEnergy -= Time.deltaTime * 0.3f;
@@ -272,7 +272,7 @@ public class MoverScript : MonoBehaviour {
 				}
 			}
 			if(!SpawnController.paused) {
-				if((Vector2)input == Vector2.zero) {
+				if(input == Vector2.zero) {
 					a.SetBool("Moving", false);
 					
 				}
