@@ -6,7 +6,7 @@ public class Hoofscript : MonoBehaviour
     /// <summary>
     /// SmoothDamp velocity, kept across frames; its x also tilts the rotating objects.
     /// </summary>
-    Vector3 wtf = Vector3.zero;
+    Vector3 velocity = Vector3.zero;
 
     GameObject mainCamera;
     Camera mc;
@@ -201,11 +201,11 @@ public class Hoofscript : MonoBehaviour
             else
             {
                 // Max speed is four times the chosen speed: 10.4 fast and 6.4 slow while charging.
-                transform.position = Vector3.SmoothDamp(transform.position, mousePos, ref wtf, 0.6f, actualMoveSpeed * 4);
+                transform.position = Vector3.SmoothDamp(transform.position, mousePos, ref velocity, 0.6f, actualMoveSpeed * 4);
             }
             shakeDelay -= Time.deltaTime;
-            rotatingObject.transform.rotation = Quaternion.Euler(0, 0, wtf.x * 0.6f);
-            rotatingObject2.transform.rotation = Quaternion.Euler(0, 0, wtf.x * 0.6f);
+            rotatingObject.transform.rotation = Quaternion.Euler(0, 0, velocity.x * 0.6f);
+            rotatingObject2.transform.rotation = Quaternion.Euler(0, 0, velocity.x * 0.6f);
 
             i.fillAmount = (stompCharge - 1f) / 2f;
         }
@@ -324,11 +324,11 @@ public class Hoofscript : MonoBehaviour
             }
             else
             {
-                transform.position = Vector3.SmoothDamp(transform.position, mousePos, ref wtf, 0.6f, actualMoveSpeed * 4);
+                transform.position = Vector3.SmoothDamp(transform.position, mousePos, ref velocity, 0.6f, actualMoveSpeed * 4);
             }
             shakeDelay -= Time.deltaTime;
-            rotatingObject.transform.rotation = Quaternion.Euler(0, 0, wtf.x * 0.6f);
-            rotatingObject2.transform.rotation = Quaternion.Euler(0, 0, wtf.x * 0.6f);
+            rotatingObject.transform.rotation = Quaternion.Euler(0, 0, velocity.x * 0.6f);
+            rotatingObject2.transform.rotation = Quaternion.Euler(0, 0, velocity.x * 0.6f);
 
             i.fillAmount = (stompCharge - 1f) / 2f;
         }

@@ -8,7 +8,7 @@ public class RoyaleCircle : MonoBehaviour {
 	private float maxSize = 17f;
 	private float minSize = 2.4f;
 	private float actualSize = 17f;
-	private float wtf;
+	private float sizeVelocity;
 	private bool shrinking = true;
 	private float scoreTimer = 0.5f;
 	public SpawnController sc;
@@ -22,22 +22,22 @@ public class RoyaleCircle : MonoBehaviour {
 	}
 	void Update () {
 		if(shrinking) {
-			actualSize = Mathf.SmoothDamp(actualSize, minSize, ref wtf, 14);
+			actualSize = Mathf.SmoothDamp(actualSize, minSize, ref sizeVelocity, 14);
 			transform.localScale = new Vector3(actualSize, actualSize, actualSize);
 			
 			scoreTimer -= Time.deltaTime;
 			if(scoreTimer <= 0) {
 				scoreTimer = 0.5f;
-				int roundedShit = Mathf.RoundToInt(actualSize);
+				int roundedSize = Mathf.RoundToInt(actualSize);
 				// Every 0.5 s the score rises by 8 minus the rounded size, never below 0; size 3
 				// gives +5.
-				int greatestShit = Mathf.Clamp(8 - roundedShit, 0, 100);
-				sc.velvetScore += greatestShit;
-				sc.velvetTick = greatestShit;
+				int scoreGain = Mathf.Clamp(8 - roundedSize, 0, 100);
+				sc.velvetScore += scoreGain;
+				sc.velvetTick = scoreGain;
 			}
 		}
 		else {
-			actualSize = Mathf.SmoothDamp(actualSize, maxSize, ref wtf, 1);
+			actualSize = Mathf.SmoothDamp(actualSize, maxSize, ref sizeVelocity, 1);
 			sc.velvetTick = 0;
 			transform.localScale = new Vector3(actualSize, actualSize, actualSize);
 			// Regrowth is asymptotic toward 17, so the 16.9 threshold is needed for it to ever
