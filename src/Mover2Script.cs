@@ -255,8 +255,8 @@ public class Mover2Script : MonoBehaviour
                 }
             }
             // Viewport position (0 to 1 on each axis) used for the camera-edge checks below.
-            Vector3 pos2 = cam.WorldToScreenPoint(transform.position);
-            pos2 = cam.ScreenToViewportPoint(pos2);
+            Vector3 playerOnScreen = cam.WorldToScreenPoint(transform.position);
+            playerOnScreen = cam.ScreenToViewportPoint(playerOnScreen);
             if (canMove)
             {
                 //sprinting
@@ -330,19 +330,19 @@ public class Mover2Script : MonoBehaviour
             }
 
             //moves camera when at bounds
-            if (input.x >= 1 && pos2.x > 0.8)
+            if (input.x >= 1 && playerOnScreen.x > 0.8)
             {
                 cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.x <= -1 && pos2.x < 0.2)
+            if (input.x <= -1 && playerOnScreen.x < 0.2)
             {
                 cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.y >= 1 && pos2.y > 0.8)
+            if (input.y >= 1 && playerOnScreen.y > 0.8)
             {
                 cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.y <= -1 && pos2.y < 0.2)
+            if (input.y <= -1 && playerOnScreen.y < 0.2)
             {
                 cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
             }

@@ -229,8 +229,8 @@ public class Mover3Script : MonoBehaviour
                     }
                 }
             }
-            Vector3 pos2 = cam.WorldToScreenPoint(transform.position);
-            pos2 = cam.ScreenToViewportPoint(pos2);
+            Vector3 playerOnScreen = cam.WorldToScreenPoint(transform.position);
+            playerOnScreen = cam.ScreenToViewportPoint(playerOnScreen);
             if (canMove)
             {
                 if (sprintEnergy > 0)
@@ -302,19 +302,19 @@ public class Mover3Script : MonoBehaviour
             }
 
             // The camera is pushed when the player presses toward the outer 20% of the view.
-            if (input.x >= 1 && pos2.x > 0.8)
+            if (input.x >= 1 && playerOnScreen.x > 0.8)
             {
                 cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.x <= -1 && pos2.x < 0.2)
+            if (input.x <= -1 && playerOnScreen.x < 0.2)
             {
                 cs.pos += new Vector3(input.x, 0, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.y >= 1 && pos2.y > 0.8)
+            if (input.y >= 1 && playerOnScreen.y > 0.8)
             {
                 cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
             }
-            if (input.y <= -1 && pos2.y < 0.2)
+            if (input.y <= -1 && playerOnScreen.y < 0.2)
             {
                 cs.pos += new Vector3(0, input.y, 0) * actualMoveSpeed * Time.deltaTime;
             }
