@@ -102,8 +102,7 @@ public class MultipleCamera : MonoBehaviour {
 
 	void Move(float speed) {
 		Vector3 finalPos = GetCenterPoint() + offset;
-		Vector3 pos = Vector3.SmoothDamp(posToTransformTo, finalPos, ref velocity, speed);
-		posToTransformTo = pos;
+		posToTransformTo = Vector3.SmoothDamp(posToTransformTo, finalPos, ref velocity, speed);
 		
 		// Keeps the camera centre inside the arena, x within ±13.2 and y from -4.11 to 6.86.
 		if(posToTransformTo.x > 13.2f) {

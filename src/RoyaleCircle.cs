@@ -14,8 +14,7 @@ public class RoyaleCircle : MonoBehaviour {
 	public SpawnController sc;
 
 	void Start () {
-		Vector3 pos = new Vector3(Random.Range(-33f, 33f), Random.Range(-14.2f, 17.1f));
-		transform.position = pos;
+		transform.position = new Vector3(Random.Range(-33f, 33f), Random.Range(-14.2f, 17.1f));
 	}
 	public void ResetCircle() {
 		shrinking = false;
@@ -43,8 +42,7 @@ public class RoyaleCircle : MonoBehaviour {
 			// Regrowth is asymptotic toward 17, so the 16.9 threshold is needed for it to ever
 			// finish.
 			if(actualSize > 16.9f) {
-				Vector3 pos = new Vector3(Random.Range(-33f, 33f), Random.Range(-14.2f, 17.1f));
-				transform.position = pos;
+				transform.position = new Vector3(Random.Range(-33f, 33f), Random.Range(-14.2f, 17.1f));
 				shrinking = true;
 			}
 		}
